@@ -80,6 +80,7 @@ namespace SeltaVo.mySHOP.Forms
 		public void ReOpenDetail1(string sql)
 		{
 			if (DetailTable1==null) DetailTable1=new DetailTable();
+			// Mono's grid shows a refilled table only when bound to it again.
 			grid1.DataSource=null;
 			DetailTable1.Clear();
 			new SqliteDataAdapter(sql,Connection).Fill(DetailTable1);
