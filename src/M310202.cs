@@ -113,18 +113,18 @@ namespace SeltaVo.myShop.Script
 			if (posgroupname=="") return;
 			// The new id is max + 1, so ids stay ascending; an empty PosGroup table returns
 			// DBNull, which becomes 0, so the first group gets id 1.
-			object objValue=myForm.GetSQLValue("select max(PosGroupID) from PosGroup");
-			if (Convert.IsDBNull(objValue))  objValue=0;
-			int defValue=Convert.ToInt32(objValue);
-			defValue=defValue+1;
+			object maxID=myForm.GetSQLValue("select max(PosGroupID) from PosGroup");
+			if (Convert.IsDBNull(maxID))  maxID=0;
+			int groupID=Convert.ToInt32(maxID);
+			groupID=groupID+1;
 			// Single quotes are doubled so a name containing an apostrophe still forms a valid
 			// string literal.
-			String strSQL="insert into PosGroup (PosGroupID,PosGroupName) values ("+defValue.ToString()+",'"+(posgroupname==null?null:posgroupname.Replace("'","''"))+"')";
+			String strSQL="insert into PosGroup (PosGroupID,PosGroupName) values ("+groupID.ToString()+",'"+(posgroupname==null?null:posgroupname.Replace("'","''"))+"')";
 			myForm.ExecuteSQL(strSQL);
 			// Uses the list's default column (ParamOption) as each parameter's starting value, so
 			// a new group begins with defaults. The NOT IN filter means rerunning it for the same
 			// group inserts no duplicates.
-			strSQL="insert into PosGroupParams (posgroupid,paramid,paramvalue)  select "+defValue.ToString()+",paramid,ParamOption from PosParams  where paramid not in (select paramid from PosGroupParams  where posgroupid="+defValue.ToString()+")";
+			strSQL="insert into PosGroupParams (posgroupid,paramid,paramvalue)  select "+groupID.ToString()+",paramid,ParamOption from PosParams  where paramid not in (select paramid from PosGroupParams  where posgroupid="+groupID.ToString()+")";
 			myForm.ExecuteSQL(strSQL);
 			// Rebuilds the group list so the newly inserted group can be picked.
 			this.rsListView_61.BuildList("");
